@@ -23,9 +23,9 @@ namespace RiftCombatLogParser.Tests
             Line("10:00:11", 7, "Bob", "Bob", 0, "Blessing", "Blessing fades from Bob.") +
             "10:00:12 Combat End\n";
 
-        public static Parser Parse(string log, Language language = Language.English)
+        public static Parser Parse(string log)
         {
-            return new Parser(new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(log))), language);
+            return new Parser(new StreamReader(new MemoryStream(Encoding.UTF8.GetBytes(log))), Language.English);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
@@ -48,7 +49,7 @@ namespace RiftCombatLogParser.Tests
                 "10:00:10 Combat End\n";
 
             Entity alice = Analyse(log).CombatLog.Combats.Single().Persons().Single();
-            var actions = alice.Actions(Action.Sort.ByDamage);
+            List<Action> actions = alice.Actions(Action.Sort.ByDamage);
 
             Assert.Equal(new[] { "Slash", "Leech", "Leech", "Kick", "Rage" }, actions.Select(action => action.Name));
             Assert.Equal(new[] { 3, 1, 1, 1, 1 }, actions.Select(action => action.Counter()));
