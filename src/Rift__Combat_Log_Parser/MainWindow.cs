@@ -66,9 +66,20 @@ namespace RiftCombatLogParser
         {
             if (File.Exists(m_strFilePath))
             {
-                StreamReader stream = File.OpenText(m_strFilePath);
-                parser = new Parser(stream, m_Language);
-                stream.Close();
+                try
+                {
+                    using (StreamReader stream = File.OpenText(m_strFilePath))
+                    {
+                        parser = new Parser(stream, m_Language);
+                    }
+                }
+                catch (Exception exception)
+                {
+                    //e.q. file locked by the game or a value out of range
+                    exception.ToString();
+                    ParseError.Visible = true;
+                    return;
+                }
 
                 //parse succeeded now
                 ParseError.Visible = false;

@@ -114,6 +114,12 @@ namespace RiftCombatLogParser.Tests
 
             Assert.Contains("Combat: 1 - Duration: 12 sec - Troll", Overview);
             Assert.DoesNotContain("Goblin", Overview);
+
+            File.WriteAllText(LogPath, Logs.English.Replace("300", "3000000000"));
+            Control<Button>("buttonParse").PerformClick();
+
+            Assert.True(Control<Label>("ParseError").Visible);
+            Assert.Contains("Troll", Overview);
         }
 
         [Fact]
