@@ -112,12 +112,12 @@ namespace RiftCombatLogParser
 		private int m_Second;
 		private Parser.Category m_Category;
 		private int m_Amount;
-		private int m_Num1;
+		private int m_ActionId;
 
-		private string m_Str1 = "";
-		private string m_Str2 = "";
-		private string m_Str3 = "";
-		private string m_Str4 = "";
+		private string m_NameId = "";
+		private string m_TargetId = "";
+		private string m_NameOwnerId = "";
+		private string m_TargetOwnerId = "";
 
 		private string m_Name = "";
 		private string m_Target = "";
@@ -149,28 +149,28 @@ namespace RiftCombatLogParser
 			set { m_Category = value; }
 		}
 
-		public string Str1
+		public string NameId
 		{
-			get { return m_Str1; }
-			set { m_Str1 = value; }
+			get { return m_NameId; }
+			set { m_NameId = value; }
 		}
 
-		public string Str2
+		public string TargetId
 		{
-			get { return m_Str2; }
-			set { m_Str2 = value; }
+			get { return m_TargetId; }
+			set { m_TargetId = value; }
 		}
 
-		public string Str3
+		public string NameOwnerId
 		{
-			get { return m_Str3; }
-			set { m_Str3 = value; }
+			get { return m_NameOwnerId; }
+			set { m_NameOwnerId = value; }
 		}
 
-		public string Str4
+		public string TargetOwnerId
 		{
-			get { return m_Str4; }
-			set { m_Str4 = value; }
+			get { return m_TargetOwnerId; }
+			set { m_TargetOwnerId = value; }
 		}
 
 		/// <summary>
@@ -199,10 +199,10 @@ namespace RiftCombatLogParser
 			set { m_Amount = value; }
 		}
 
-		public int Num1
+		public int ActionId
 		{
-			get { return m_Num1; }
-			set { m_Num1 = value; }
+			get { return m_ActionId; }
+			set { m_ActionId = value; }
 		}
 
 		/// <summary>

@@ -135,10 +135,10 @@ namespace RiftCombatLogParser
 				entry.IsAvoided = true;
 			}
 
-			entry.Str1 = match.Groups["Str1"].Value;
-			entry.Str2 = match.Groups["Str2"].Value;
-			entry.Str3 = match.Groups["Str3"].Value;
-			entry.Str4 = match.Groups["Str4"].Value;
+			entry.NameId = match.Groups["NameId"].Value;
+			entry.TargetId = match.Groups["TargetId"].Value;
+			entry.NameOwnerId = match.Groups["NameOwnerId"].Value;
+			entry.TargetOwnerId = match.Groups["TargetOwnerId"].Value;
 
 			entry.Name = match.Groups["Name"].Value;
 			if (match.Groups["SecondName"].Value != "")
@@ -153,7 +153,7 @@ namespace RiftCombatLogParser
 			}
 
 			entry.Amount = Convert.ToInt32(match.Groups["Amount"].Value);
-			entry.Num1 = Convert.ToInt32(match.Groups["Num1"].Value);
+			entry.ActionId = Convert.ToInt32(match.Groups["ActionId"].Value);
 			entry.Action = match.Groups["Action"].Value;
 			entry.Comment = match.Groups["Comment"].Value;
 
@@ -221,10 +221,10 @@ namespace RiftCombatLogParser
 
 		Regex regexCombatBegin = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+)\s+Combat\s+Begin", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
-		Regex regexCombatLog = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<Str1>\S+)\s+,\s+(?<Str2>\S+)\s+,\s+(?<Str3>\S+)\s+,\s+(?<Str4>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<Num1>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-		Regex regexCombatLogSecondName = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<Str1>\S+)\s+,\s+(?<Str2>\S+)\s+,\s+(?<Str3>\S+)\s+,\s+(?<Str4>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondName>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<Num1>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-		Regex regexCombatLogSecondTarget = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<Str1>\S+)\s+,\s+(?<Str2>\S+)\s+,\s+(?<Str3>\S+)\s+,\s+(?<Str4>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondTarget>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<Num1>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
-		Regex regexCombatLogSecondNameAndTarget = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<Str1>\S+)\s+,\s+(?<Str2>\S+)\s+,\s+(?<Str3>\S+)\s+,\s+(?<Str4>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondName>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondTarget>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<Num1>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+		Regex regexCombatLog = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<NameId>\S+)\s+,\s+(?<TargetId>\S+)\s+,\s+(?<NameOwnerId>\S+)\s+,\s+(?<TargetOwnerId>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<ActionId>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+		Regex regexCombatLogSecondName = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<NameId>\S+)\s+,\s+(?<TargetId>\S+)\s+,\s+(?<NameOwnerId>\S+)\s+,\s+(?<TargetOwnerId>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondName>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<ActionId>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+		Regex regexCombatLogSecondTarget = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<NameId>\S+)\s+,\s+(?<TargetId>\S+)\s+,\s+(?<NameOwnerId>\S+)\s+,\s+(?<TargetOwnerId>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondTarget>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<ActionId>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+		Regex regexCombatLogSecondNameAndTarget = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+):\s+\(\s+(?<Category>\d+)\s+,\s+(?<NameId>\S+)\s+,\s+(?<TargetId>\S+)\s+,\s+(?<NameOwnerId>\S+)\s+,\s+(?<TargetOwnerId>\S+)\s+,\s+(?<Name>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondName>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Target>[a-z0-9äöüß :'()\-]+)?\s?,\s+(?<SecondTarget>[a-z0-9äöüß :'()\-]+)?\s+,\s+(?<Amount>[0-9\-]+)\s+,\s+(?<ActionId>\d+)\s+,\s+(?<Action>[a-z0-9äöüß .:'()\-]+)?\s+\)\s+(?<Comment>.*)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
 		Regex regexCombatEnd = new Regex(@"^(?<Hour>\d+):(?<Minute>\d+):(?<Second>\d+)\s+Combat\s+End", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
