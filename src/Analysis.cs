@@ -239,7 +239,7 @@ namespace RiftCombatLogParser
                 CombatNr++;
                 ListViewItem item = new ListViewItem();
                 item.Text = "Combat " + CombatNr;
-                item.SubItems.Add(System.Convert.ToString(combat.MainTarget()));
+                item.SubItems.Add(combat.MainTarget());
                 item.SubItems.Add(System.Convert.ToString(combat.GetDuration()));
                 item.SubItems.Add(combat.Time);
                 listView.Items.Add(item);
